@@ -31,7 +31,7 @@ public static class Program
         Engine.scenes["basketball"] = () =>
         {
             new GameObject("Main Camera").AddComponent<Camera>();
-            var ball = Ball("ball", new Vector3(0, 0, 5));
+            var ball = Ball(new Vector3(0, 0, 5));
             ball.AddComponent<AudioSource>();
             Add<GameController>(Audible("GameController")).ball = Add<ball2>(ball);
             Add<ChartBoosrAndroid>(new GameObject("ChartBoost"));
@@ -42,16 +42,16 @@ public static class Program
         {
             var start = new Vector3(18.99146f, 6.020391f, 0.06551455f);
             new GameObject("Main Camera").AddComponent<Camera>().transform.position = start - new Vector3(0, 0, 10);
-            Add<Ball>(Ball("ball", start));
+            Add<Ball>(Ball(start));
         };
         Engine.scenes["start"] = () => Add<start>(new GameObject("start"));
         Application.LoadLevel(scene);
         Engine.Load();
     }
 
-    static GameObject Ball(string name, Vector3 position)
+    static GameObject Ball(Vector3 position)
     {
-        var ball = new GameObject(name);
+        var ball = new GameObject("ball");
         ball.transform.position = position;
         ball.AddComponent<Rigidbody>();
         ball.AddComponent<SphereCollider>();
@@ -66,8 +66,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Adds the script, and gives each public Texture2D, Font or
-    /// AudioClip field left unset a blank placeholder named after the field (a clip one second long).
+    /// Adds the script, and gives each public Texture2D, Font or AudioClip field left unset a blank
+    /// placeholder named after the field (a clip one second long).
     /// </summary>
     static T Add<T>(GameObject gameObject) where T : MonoBehaviour, new()
     {
@@ -123,8 +123,8 @@ public static class Program
                 break;
             case "show":
                 Console.WriteLine($"camera {Camera.main?.transform.position.ToString() ?? "-"} gravity {Physics.gravity}");
-                foreach (var o in Engine.objects.Where(o => o.GetComponent<Rigidbody>() != null))
-                    Console.WriteLine($"{o.name} position {o.transform.position} velocity {o.GetComponent<Rigidbody>().velocity} useGravity {o.GetComponent<Rigidbody>().useGravity}");
+                foreach (var body in Engine.objects.Select(o => o.GetComponent<Rigidbody>()).Where(body => body != null))
+                    Console.WriteLine($"{body.name} position {body.transform.position} velocity {body.velocity} useGravity {body.useGravity}");
                 GUI.drawn.ForEach(Console.WriteLine);
                 break;
         }
