@@ -85,25 +85,25 @@ public class GameController : MonoBehaviour {
 		styleRed.normal.background = red;
 		styleRed.fontSize = (int)(0.05f*y);
 		styleRed.contentOffset = new Vector2(0.025f*y,0.025f*y);
-		styleRed.normal.textColor = new Color (184,136,11);
+		styleRed.normal.textColor = new Color (184/255f,136/255f,11/255f);
 		
 		styleBlue = new GUIStyle();
 		styleBlue.normal.background = blue;
 		styleBlue.fontSize = (int)(0.05f*y);
 		styleBlue.contentOffset = new Vector2(0.025f*y,0.025f*y);
-		styleBlue.normal.textColor = new Color (184,136,11);
+		styleBlue.normal.textColor = new Color (184/255f,136/255f,11/255f);
 		
 		styleOrange = new GUIStyle();
 		styleOrange.normal.background = orange;
 		styleOrange.fontSize = (int)(0.05f*y);
 		styleOrange.contentOffset = new Vector2(0.025f*y,0.025f*y);
-		styleOrange.normal.textColor = new Color (184,136,11);
+		styleOrange.normal.textColor = new Color (184/255f,136/255f,11/255f);
 		
 		styleGreen = new GUIStyle();
 		styleGreen.normal.background = green;
 		styleGreen.fontSize = (int)(0.05f*y);
 		styleGreen.contentOffset = new Vector2(0.025f*y,0.025f*y);
-		styleGreen.normal.textColor = new Color (184,136,11);
+		styleGreen.normal.textColor = new Color (184/255f,136/255f,11/255f);
 		
 		stylePause = new GUIStyle();
 		stylePause.normal.background = pause2D;

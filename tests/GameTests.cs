@@ -174,6 +174,8 @@ public class GameTests
         Assert.Equal((9, 1, 1, 1), (GameController.score, GameController.inSeq, GameController.maxInSeq, Count(output, "Clean Shot")));
         Assert.Equal("Box orange \"+3\" (240, 288, 48, 48)", Drawn("Box orange"));
         Assert.NotNull(Drawn("Box green \"x3\""));
+        var gold = Find("GameController").GetComponent<GameController>().styleOrange.normal.textColor;
+        Assert.Equal((184, 136, 11), ((int)Math.Round(gold.r * 255), (int)Math.Round(gold.g * 255), (int)Math.Round(gold.b * 255)));
         Run("wait 0.2");
         Assert.Null(Drawn("Box orange"));
         output = Run(Reset, "wait 0.5", Throw, "hit ring", "enter ScorePlaneBegin", "enter ScorePlaneEnd", "wait 0.1");
