@@ -28,7 +28,7 @@ public class Ball : MonoBehaviour
 		_rigidbody.useGravity = false;
 		_velocity = new Vector3();
 		// Position the Restart button puts the ball back to.
-		_initPos = new Vector3 ((float)18.99146, (float)6.020391, (float)0.06551455);
+		_initPos = new Vector3 (18.99146f, 6.020391f, 0.06551455f);
 		Input.multiTouchEnabled = false;
 	}
 	
