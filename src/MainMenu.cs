@@ -192,7 +192,7 @@ public class MainMenu : MonoBehaviour {
 			soundOff = true;
 		}
 		if(removeBttnsFlag){
-			removeBtts();
+			removeBttns();
 		}
 		if(!finishAppear){
 			appearBttns();
@@ -312,7 +312,7 @@ public class MainMenu : MonoBehaviour {
 	/// Slides buttons left 0.02 of width per frame, each starting once the one above passes -0.1;
 	/// finishes when all are back at their start.
 	/// </summary>
-	void removeBtts(){
+	void removeBttns(){
 		bool flag = true;
 		for(int n = 0; n < 5; n++){
 			// This threshold equals the start position set in Start.
